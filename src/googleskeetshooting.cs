@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class googleskeetshooting : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+		// Logs the view only if an analytics instance exists in the scene.
+		if(GoogleAnalytics.instance)
+			GoogleAnalytics.instance.LogScreen("skeetsottingrange");
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
