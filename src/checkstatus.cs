@@ -23,6 +23,7 @@ public class checkstatus : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
+		Time.timeScale = 1;
 		GameObject.FindGameObjectWithTag("totaldiskhitted").GetComponent<dfLabel>().Text = levelcompleted.count+"/"+levelcompleted.totalthrowdisk;
 		trackpad = GameObject.FindGameObjectWithTag("lookpad").GetComponent<dfPanel>();
 		zoom = GameObject.FindGameObjectWithTag("zoom").GetComponent<dfButton>();

@@ -65,6 +65,7 @@ public class guicontroller : MonoBehaviour
 		{
 			AdmobVNTIS_Interstitial._showInterstitialImmediately();
 			levelcompleted.totaldisk = 0;
+			levelcompleted.count = 0;
 			
 			levelcompleted.totalshoot = 0;
 			levelcompleted.shoothit = 0;
