@@ -149,13 +149,11 @@ public static class host
 		manager.player = player;
 		manager.playerpositions = Enumerable.Range(0, 8).Select(i => at("playerposition" + (i + 1), i * 100, 0)).ToArray();
 		var bullet = make("enemybullet", null, "enemybullet");
+		bullet.AddComponent<Rigidbody>();
 		bullet.SetActive(false);
 		var groups = new GameObject[8][];
 		for (int g = 0; g < 8; g++)
-		{
-			var points = new[] { at("petrolpoint", g * 100 - 5, 20), at("petrolpoint", g * 100 + 5, 20) };
-			groups[g] = Enumerable.Range(0, groupsizes[g]).Select(k => soldier("enemy" + (g + 1) + k, g * 100 + k * 3, groupstates[g], points, bullet)).ToArray();
-		}
+			groups[g] = Enumerable.Range(0, groupsizes[g]).Select(k => soldier("enemy" + (g + 1) + k, g * 100 + k * 3, groupstates[g], bullet)).ToArray();
 		manager.enemieslevel1 = groups[0];
 		manager.enemieslevel2 = groups[1];
 		manager.enemieslevel3 = groups[2];
@@ -164,14 +162,13 @@ public static class host
 		manager.enemieslevel6 = groups[5];
 		manager.enemieslevel7 = groups[6];
 		manager.enemieslevel8 = groups[7];
-		var nine = new[] { at("petrolpoint", 695, 25), at("petrolpoint", 705, 25) };
-		soldier("commander", 700, NWEEMENYAI.Status.petrol, nine, bullet);
-		soldier("guard", 703, NWEEMENYAI.Status.idel, nine, bullet);
+		soldier("commander", 700, NWEEMENYAI.Status.petrol, bullet);
+		soldier("guard", 703, NWEEMENYAI.Status.idel, bullet);
 		manager.level9helicopter = at("helicopter", 700, 40);
 		manager.level9helicopter.SetActive(false);
 		for (int k = 0; k < 4; k++)
 		{
-			var gunner = add<EnemyAi>("gunner" + k, manager.level9helicopter);
+			var gunner = at("gunner" + k, 700, 40, manager.level9helicopter).AddComponent<EnemyAi>();
 			gunner.petrolpoints = new[] { at("petrolpoint", 690 + k * 5, 30), at("petrolpoint", 690 + k * 5, 35) };
 			gunner.firingpositionmain = arm(gunner.gameObject);
 			gunner.firingposition = gunner.firingpositionmain.transform.GetChild(0).gameObject;
@@ -191,8 +188,8 @@ public static class host
 		manager.missionfailpanel.gameObject.SetActive(false);
 	}
 
-	// A soldier under a parent that also holds its hidingpoint.
-	static GameObject soldier(string name, float x, NWEEMENYAI.Status status, GameObject[] points, GameObject bullet)
+	// A soldier under a parent that also holds its hidingpoint, with two patrol points of its own.
+	static GameObject soldier(string name, float x, NWEEMENYAI.Status status, GameObject bullet)
 	{
 		var parent = at(name + "parent", x, 10);
 		var hiding = at("hidingpoint", x, 5, parent);
@@ -200,7 +197,7 @@ public static class host
 		ai.transform.position = new Vector3(x, 0, 10);
 		ai.cruttentStatus = status;
 		ai.targettag = "Player";
-		ai.petrolpoints = points;
+		ai.petrolpoints = new[] { at("petrolpoint", x - 5, 20), at("petrolpoint", x + 5, 20) };
 		ai.hidingpoint = hiding;
 		ai.firingpositionmain = arm(ai.gameObject);
 		ai.firingposition = ai.firingpositionmain.transform.GetChild(0).gameObject;

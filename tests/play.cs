@@ -37,6 +37,15 @@ public abstract class play
 			host.command(command);
 	}
 
+	// Runs frames until done holds, at most limit seconds; returns the seconds it took.
+	protected static float until(Func<bool> done, float limit = 30)
+	{
+		float seconds = 0;
+		for (; !done() && seconds < limit; seconds += Engine.step)
+			Engine.Frame();
+		return seconds;
+	}
+
 	protected static T find<T>(string name)
 	{
 		return GameObject.Find(name).GetComponent<T>();

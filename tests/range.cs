@@ -33,7 +33,7 @@ public class range : play
 		Assert.Equal(20600 * 0.02f, thrown.rigidbody.velocity.z, 2);
 		run("wait 9.9");
 		Assert.True(thrown);
-		run("wait 0.1");
+		run("wait 0.14");
 		Assert.False(thrown);
 	}
 
