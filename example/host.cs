@@ -193,8 +193,7 @@ public static class host
 	{
 		var parent = at(name + "parent", x, 10);
 		var hiding = at("hidingpoint", x, 5, parent);
-		var ai = add<NWEEMENYAI>(name, parent);
-		ai.transform.position = new Vector3(x, 0, 10);
+		var ai = at(name, x, 10, parent).AddComponent<NWEEMENYAI>();
 		ai.cruttentStatus = status;
 		ai.targettag = "Player";
 		ai.petrolpoints = new[] { at("petrolpoint", x - 5, 20), at("petrolpoint", x + 5, 20) };

@@ -232,11 +232,6 @@ namespace UnityEngine
 		{
 			return N.Vector3.Distance(a, b);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
 	// Hands the arithmetic to System.Numerics, whose yaw-pitch-roll order is Unity's Z, X, Y.
@@ -369,7 +364,6 @@ namespace UnityEngine
 		{
 			foreach (var go in Engine.scene.ToArray())
 				Engine.remove(go);
-			Engine.doomed.Clear();
 			loadedLevel = index;
 			builder(index);
 		}

@@ -37,23 +37,6 @@ public class menu : play
 		Assert.Equal(scene, Application.loadedLevel);
 	}
 
-	[Fact]
-	public void the_menu_shows_a_banner_and_escape_an_ad_and_the_exit_panel_on_top()
-	{
-		Application.LoadLevel(0);
-		run("wait 0.02");
-		Assert.Contains("AdMob: banner shown", printed.ToString());
-		run("key Escape");
-		Assert.Contains("AdMob: interstitial shown", printed.ToString());
-		var exit = find<dfPanel>("exit");
-		Assert.True(exit.IsVisible);
-		Assert.Equal(12, exit.ZOrder);
-		run("click quitno");
-		Assert.False(exit.IsVisible);
-		run("key Escape", "click quityes");
-		Assert.False(Application.isPlaying);
-	}
-
 	[Theory]
 	[InlineData(0)]
 	[InlineData(3)]

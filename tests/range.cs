@@ -153,13 +153,16 @@ public class range : play
 		Assert.Single(Object.FindObjectsOfType<disk>());
 	}
 
-	[Fact]
-	public void escape_shows_an_ad_and_the_quit_panel_on_top_which_quits_or_closes()
+	[Theory]
+	[InlineData(0, "exit")]
+	[InlineData(1, "quit")]
+	public void escape_shows_an_ad_and_the_quit_panel_on_top_which_quits_or_closes(int scene, string name)
 	{
-		Application.LoadLevel(1);
-		run("key Escape");
+		Application.LoadLevel(scene);
+		run("wait 0.02", "key Escape");
+		Assert.Equal(scene == 0, printed.ToString().Contains("AdMob: banner shown"));
 		Assert.Contains("AdMob: interstitial shown", printed.ToString());
-		var quit = find<dfPanel>("quit");
+		var quit = find<dfPanel>(name);
 		Assert.True(quit.IsVisible);
 		Assert.Equal(12, quit.ZOrder);
 		run("click quitno");
