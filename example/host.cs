@@ -32,11 +32,11 @@ public static class host
 		return make(name, parent, tag).AddComponent<T>();
 	}
 
-	static T hidden<T>(string name, GameObject parent, string tag = "Untagged") where T : dfControl, new()
+	static dfPanel hidden(string name, GameObject parent, string tag = "Untagged")
 	{
-		var control = add<T>(name, parent, tag);
-		control.IsVisible = false;
-		return control;
+		var panel = add<dfPanel>(name, parent, tag);
+		panel.IsVisible = false;
+		return panel;
 	}
 
 	static void buttons(dfControl panel, params string[] names)
@@ -62,7 +62,7 @@ public static class host
 		main.soundsource = sound;
 		main.mainmenu = add<dfPanel>("mainmenu", gui);
 		buttons(main.mainmenu, "startgamebutton", "showmissionselection", "option", "moregames");
-		main.missionselection = hidden<dfPanel>("missionselection", gui);
+		main.missionselection = hidden("missionselection", gui);
 		var levels = main.missionselection.gameObject.AddComponent<buttonbehaviour>();
 		levels.buttons = Enumerable.Range(1, 5).Select(i => add<dfButton>("level" + i, levels.gameObject)).ToArray();
 		levels.buttons[0].BackgroundSprite = "1";
@@ -72,10 +72,10 @@ public static class host
 			locked.IsInteractive = false;
 		}
 		buttons(main.missionselection, "buttonback");
-		main.option = hidden<dfPanel>("option", gui);
+		main.option = hidden("option", gui);
 		buttons(main.option, "Back");
 		add<dfProgressBar>("volume", main.option.gameObject).gameObject.AddComponent<ProgressBarEvents>();
-		var exit = hidden<dfPanel>("exit", gui);
+		var exit = hidden("exit", gui);
 		buttons(exit, "quityes", "quitno");
 		var quit = exit.gameObject.AddComponent<guicontroller>();
 		quit.quit = exit;
@@ -103,17 +103,17 @@ public static class host
 		add<dfButton>("zoom", main, "zoom");
 		add<dfButton>("fire", main, "fire");
 		buttons(control.main, "pause");
-		control.pause = hidden<dfPanel>("pausepanel", gui);
+		control.pause = hidden("pausepanel", gui);
 		buttons(control.pause, "resume", "Mainmenu");
-		var done = hidden<dfPanel>("levelcompletedpanel", gui, "levelcompletedpanel");
+		var done = hidden("levelcompletedpanel", gui, "levelcompletedpanel");
 		add<dfLabel>("totalshoot", done.gameObject, "totalshoot");
 		add<dfLabel>("l-sh", done.gameObject, "l-sh");
 		buttons(done, "nextlevel", "rateus", "Mainmenu");
-		var over = hidden<dfPanel>("gameoverpanel", gui, "gameoverpanel");
+		var over = hidden("gameoverpanel", gui, "gameoverpanel");
 		add<dfLabel>("ts", over.gameObject, "ts");
 		add<dfLabel>("sh", over.gameObject, "sh");
 		buttons(over, "restart", "Mainmenu");
-		control.quit = hidden<dfPanel>("quit", gui);
+		control.quit = hidden("quit", gui);
 		buttons(control.quit, "quityes", "quitno");
 
 		var piece = make("piece");
@@ -231,10 +231,11 @@ public static class host
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var verb = words.Length > 0 ? words[0] : "";
 		var name = words.Length > 1 ? words[1] : "";
+		var found = control(name);
 		float number;
 		KeyCode key;
-		if (verb == "click" && control(name) != null)
-			control(name).Click();
+		if (verb == "click" && found != null)
+			found.Click();
 		else if (verb == "key" && Enum.TryParse(name, out key))
 		{
 			Input.Press(key);
@@ -242,8 +243,8 @@ public static class host
 		}
 		else if (verb == "wait" && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
 			Engine.Wait(number);
-		else if (verb == "slide" && control(name) is dfProgressBar && words.Length > 2 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
-			((dfProgressBar)control(name)).Value = number;
+		else if (verb == "slide" && found is dfProgressBar && words.Length > 2 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			((dfProgressBar)found).Value = number;
 		else if (verb == "shoot")
 			shoot();
 		else if (verb == "hit" || verb == "headshot")

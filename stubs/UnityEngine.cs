@@ -536,7 +536,7 @@ namespace UnityEngine
 				if (agent.enabled && agent.destination.HasValue)
 				{
 					var way = agent.destination.Value - agent.transform.position;
-					var length = N.Vector3.Distance(way, N.Vector3.Zero);
+					var length = Vector3.Distance(agent.destination.Value, agent.transform.position);
 					var move = agent.speed * Time.deltaTime;
 					agent.transform.position = length <= move ? agent.destination.Value : agent.transform.position + way * (move / length);
 				}
