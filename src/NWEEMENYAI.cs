@@ -64,10 +64,9 @@ public class NWEEMENYAI : MonoBehaviour {
 						gameObject.GetComponent<BoxCollider>().center=new Vector3(0f,0.5f,0.15f);
 						gameObject.GetComponent<BoxCollider>().size=new Vector3(0.63f,1f,0.79f);
 
-						// This picks a different point from the last one. With a single patrol
-						// point, or when both indices start equal and only one point exists, the
-						// loop never ends.
-						while(currentindex==previousindex)
+						// This picks a different point from the last one; with a single patrol
+						// point the loop is skipped and the same point is reused.
+						while(currentindex==previousindex && petrolpoints.Length > 1)
 						{
 							int randomnum=Random.Range(0,petrolpoints.Length);
 							currentindex=randomnum;
@@ -218,7 +217,7 @@ public class NWEEMENYAI : MonoBehaviour {
 					if(timer1>Random.Range(6,10))
 					{
 						timer1=0;
-						cruttentStatus=Status.firing;
+						cruttentStatus=Status.changeingposition;
 						pointchange=false;
 					}
 				}

@@ -19,7 +19,7 @@ public class diskthrow : MonoBehaviour
 	void Update () 
 	{
 		// Escape is also the Android back button; the quit panel is raised above the others.
-		if(Input.GetKey(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape))
 		{
 			AdmobVNTIS_Interstitial._showInterstitialImmediately();
 			quit.IsVisible=true;

@@ -149,6 +149,19 @@ public class missions : play
 		Assert.Equal(mover.firingpositionmain.transform.rotation, mover.firingposition.transform.rotation);
 		var shots = Object.FindObjectsOfType<Rigidbody>().Where(b => distance(b, mover.firingposition) < 0.001f);
 		Assert.Equal(4, shots.Select(b => b.transform.rotation).Distinct().Count());
+		Assert.InRange(until(() => mover.cruttentStatus == NWEEMENYAI.Status.changeingposition), 6, 10);
+		until(() => mover.cruttentStatus == NWEEMENYAI.Status.firing);
+		Assert.True(distance(mover, point) > 1);
+	}
+
+	[Fact]
+	public void a_soldier_with_a_single_patrol_point_changes_position_to_it()
+	{
+		load(6);
+		var mover = soldier(6);
+		mover.petrolpoints = new[] { mover.petrolpoints[1] };
+		Assert.InRange(until(() => mover.cruttentStatus == NWEEMENYAI.Status.firing), 0.1f, 29);
+		Assert.True(distance(mover, mover.petrolpoints[0]) < 1);
 	}
 
 	[Fact]
