@@ -315,11 +315,6 @@ namespace UnityEngine
 			held.Clear();
 		}
 
-		public static bool GetKey(KeyCode key)
-		{
-			return held.Contains(key);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return held.Contains(key);
