@@ -52,7 +52,7 @@ public class diskthrow : MonoBehaviour
 					}
 					if(t==3)
 					{
-						(Instantiate(disk, throwingpoint[t].transform.position,throwingpoint[t].transform.rotation) as GameObject).GetComponent<MeshRenderer>().materials[0].color = Color.red;;
+						(Instantiate(disk, throwingpoint[t].transform.position,throwingpoint[t].transform.rotation) as GameObject).GetComponent<MeshRenderer>().materials[0].color = Color.red;
 					}
 			
 		}
