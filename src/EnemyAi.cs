@@ -20,7 +20,6 @@ public class EnemyAi : MonoBehaviour
 	bool dead;
 	bool pointchange;
 	float timer;
-	float timer1;
 	float timer2;
 	float hidingtimer;
 	public string targettag = "Player";
@@ -61,8 +60,7 @@ public class EnemyAi : MonoBehaviour
 					// point the loop is skipped and the same point is reused.
 					while(currentindex == previousindex && petrolpoints.Length > 1)
 					{
-						int ab = Random.Range(0,petrolpoints.Length);
-						currentindex = ab;
+						currentindex = Random.Range(0,petrolpoints.Length);
 
 					}
 					previousindex = currentindex;
@@ -95,11 +93,11 @@ public class EnemyAi : MonoBehaviour
 				currentanimation = "Crouch";
 				this.gameObject.GetComponent<BoxCollider>().center = new Vector3(0,0.5f,0.15f);
 				this.gameObject.GetComponent<BoxCollider>().size = new Vector3(0.63f,1f,0.79f);
-				timer1 += Time.deltaTime;
+				hidingtimer += Time.deltaTime;
 				// Integer Random.Range excludes the max, so each frame draws 3, 4 or 5 seconds.
-				if(timer1 > Random.Range(3,6))
+				if(hidingtimer > Random.Range(3,6))
 				{
-					timer1 = 0f;
+					hidingtimer = 0f;
 					cruttentStatus = Status.changeingposition;
 					pointchange = false;
 				}

@@ -15,7 +15,6 @@ public class NWEEMENYAI : MonoBehaviour {
 	private bool dead;
 	private bool pointchange;
 	private float timer;
-	private float timer1;
 	private float timer2;
 	private float hidingtimer;
 	public GameObject player;
@@ -68,8 +67,7 @@ public class NWEEMENYAI : MonoBehaviour {
 						// point the loop is skipped and the same point is reused.
 						while(currentindex==previousindex && petrolpoints.Length > 1)
 						{
-							int randomnum=Random.Range(0,petrolpoints.Length);
-							currentindex=randomnum;
+							currentindex=Random.Range(0,petrolpoints.Length);
 						}
 						previousindex = currentindex;
 						gameObject.GetComponent<NavMeshAgent>().SetDestination(petrolpoints[currentindex].transform.position);
@@ -211,12 +209,12 @@ public class NWEEMENYAI : MonoBehaviour {
 					gameObject.GetComponent<BoxCollider>().center=new Vector3(0f,0.5f,0.15f);
 					gameObject.GetComponent<BoxCollider>().size=new Vector3(0.63f,1f,0.79f);
 
-					timer1+=Time.deltaTime;
+					hidingtimer+=Time.deltaTime;
 					// A new random threshold is drawn every frame. Integer Range(6,10) gives 6 to
 					// 9, so the wait usually ends close to 6 seconds.
-					if(timer1>Random.Range(6,10))
+					if(hidingtimer>Random.Range(6,10))
 					{
-						timer1=0;
+						hidingtimer=0;
 						cruttentStatus=Status.changeingposition;
 						pointchange=false;
 					}
