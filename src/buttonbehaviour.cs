@@ -11,9 +11,9 @@ public class buttonbehaviour : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("levelplayed",1);
 		}
-		int a1 = PlayerPrefs.GetInt("levelplayed");
+		int levelplayed = PlayerPrefs.GetInt("levelplayed");
 		// Button 0 stays as set; levelplayed N unlocks buttons 1 to N-1.
-		for(int i=1;i<a1;i++)
+		for(int i=1;i<levelplayed;i++)
 		{
 			buttons[i].BackgroundSprite = (i+1).ToString();
 			buttons[i].IsInteractive = true;

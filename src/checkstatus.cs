@@ -17,8 +17,8 @@ public class checkstatus : MonoBehaviour
 	public dfPanel mainpanel;
 	
 	
-	bool flag1;
-	bool flag2;
+	bool levelcompletedshown;
+	bool gameovershown;
 	public float timer = 2f;
 	// Use this for initialization
 	void Start () 
@@ -42,12 +42,12 @@ public class checkstatus : MonoBehaviour
 		// Needs five hits per level number, e.g. 15 hits on level 3.
 		if(levelcompleted.count >= levelcompleted.currentlevel*5)
 		{
-			if(!flag1)
+			if(!levelcompletedshown)
 			{
 				
-				// Update still runs at timeScale 0, so flag1 keeps this block to a single pass.
+				// Update still runs at timeScale 0; levelcompletedshown keeps this to a single pass.
 				Time.timeScale = 0;
-				flag1 = true;
+				levelcompletedshown = true;
 				levelcompletedpanel.IsVisible = true;
 				mainpanel.IsVisible = false;
 				mainpanel.IsInteractive = false;
@@ -62,7 +62,7 @@ public class checkstatus : MonoBehaviour
 				
 			}
 		}
-		if(!flag2)
+		if(!gameovershown)
 		{
 			// Checked once the throw counter passes the level total or the timer reaches zero;
 			// fewer hits than throws then means game over.
@@ -72,7 +72,7 @@ public class checkstatus : MonoBehaviour
 				if(levelcompleted.count < levelcompleted.totalthrowdisk || timer <= 0f)
 				{
 					Time.timeScale = 0;
-					flag2 = true;
+					gameovershown = true;
 					gameoverpanel.IsVisible = true;
 					
 					// The game-over panel has its own labels under different tags from those found
